@@ -1,0 +1,42 @@
+using System;
+using System.Security;
+using System.Reflection;
+
+internal class RSA
+{
+	public RSA ()
+	{
+	}
+	
+	/// <summary>
+	/// Expects base64 DER SubjectPublicKeyInfo. ASN1 is reached by reflection, so no compile-time
+	/// Mono.Security reference is needed.
+	/// </summary>
+	public static void SimpleParseASN1 (string publicKey, ref byte[] modulus, ref byte[] exponent)
+	{		
+		byte[] pubKey = Convert.FromBase64String (publicKey);
+		Type asn1Type = Type.GetType ("Mono.Security.ASN1");
+		ConstructorInfo cInfo = asn1Type.GetConstructor (new Type[] {typeof(byte[])});
+				
+		PropertyInfo asn1ValueInfo = asn1Type.GetProperty ("Value");
+		PropertyInfo itemInfo = asn1Type.GetProperty ("Item");
+		
+		Object rootPublicKeyASN1 = cInfo.Invoke (new Object[] {pubKey});
+		Object modulusASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {1});
+		byte[] modulusTmp = (byte[])asn1ValueInfo.GetValue (modulusASN1, null);
+				
+		
+		// The bit string's first byte is the unused-bits count, and dropping it leaves the
+		// RSAPublicKey sequence of modulus then exponent.
+		byte[] realModulus = new byte[modulusTmp.Length - 1];
+		System.Array.Copy (modulusTmp, 1, realModulus, 0, modulusTmp.Length - 1);
+		rootPublicKeyASN1 = cInfo.Invoke (new Object[] {realModulus});
+		
+		Object exponentASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {0});
+		Object modulusASN12 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {1});
+		
+		modulus = (byte[])asn1ValueInfo.GetValue (exponentASN1, null);
+		exponent = (byte[])asn1ValueInfo.GetValue (modulusASN12, null);
+		
+	}	
+}
