@@ -84,16 +84,26 @@ public abstract class SceneTest : IDisposable {
 			((world.y - c.y) / (2 * cam.orthographicSize) + 0.5f) * Screen.height, 0);
 	}
 
-	/// <summary>Presses at from, moves to to over the frames, and releases there.</summary>
-	public static void Drag (Vector3 from, Vector3 to, int frames) {
+	/// <summary>Presses at from, moves to to over the frames, and releases there unless told to hold.</summary>
+	public static void Drag (Vector3 from, Vector3 to, int frames, bool release = true) {
 		Host.mousePosition = ScreenPoint(from);
 		Host.Hold(true);
 		for (int i = 0; i <= frames; i++) {
 			Host.mousePosition = ScreenPoint(from + (to - from) * ((float)i / frames));
 			Host.Frame();
 		}
-		Host.Hold(false);
-		Host.Frame();
+		if (release) {
+			Host.Hold(false);
+			Host.Frame();
+		}
+	}
+
+	/// <summary>Runs frames until the condition holds, failing past the given seconds.</summary>
+	public static void Until (Func<bool> condition, float seconds, string what) {
+		for (int i = 0; !condition(); i++) {
+			Assert.True(i < seconds / 0.02f, "not within " + seconds + " s: " + what);
+			Host.Frame();
+		}
 	}
 
 	/// <summary>Presses and releases at a world point.</summary>

@@ -41,15 +41,31 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
+	/// <summary>A tween asked for again with the same arguments while it runs goes on as it was.</summary>
 	static void Launch (GameObject target, string kind, Hashtable args) {
 		foreach (iTween old in target.GetComponents<iTween>()) {
-			if (old.kind == kind) {
+			if (old.kind == kind && !old.stopped) {
+				if (Same(old.args, args)) {
+					return;
+				}
 				old.Halt();
 			}
 		}
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.args = args;
+	}
+
+	static bool Same (Hashtable a, Hashtable b) {
+		if (a.Count != b.Count) {
+			return false;
+		}
+		foreach (object key in a.Keys) {
+			if (!b.ContainsKey(key) || !Equals(a[key], b[key])) {
+				return false;
+			}
+		}
+		return true;
 	}
 
 	void Halt () {
