@@ -652,6 +652,7 @@ public class P_UnloadControl : MonoBehaviour {
 		gameObject.SendMessage("StopReverseAudio");
 		gameObject.SendMessage("ShutDownEngine");
 		TargetLimit = true;
+		truckIsMovingBack = false;
 		truckchild.transform.parent = null;
 		moveobj.transform.Rotate(0f,180f,0f);
 		truckchild.transform.parent = moveobj.transform;
