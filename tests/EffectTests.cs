@@ -45,4 +45,22 @@ public class EffectTests : SceneTest {
 		Host.Run(0.56f);
 		Assert.Equal(new Color(0, 0, 0, 0), material.color);
 	}
+
+	[Fact]
+	public void HotspotFadesToFaintAndIntroStaysAtItsParent () {
+		GameObject spot = Colour("hotspot", Color.white);
+		spot.AddComponent<UI_HotsPot>();
+		GameObject intro = Make("intro", new Vector3(1, 2, 3), new GameObject("parent").transform);
+		intro.AddComponent<I_INTRO_resetPosition>();
+		Host.Frame();
+		spot.SendMessage("FadeToDark");
+		Host.Run(5f);
+		Assert.True(spot.renderer.material.color.a > 0.097f);
+		Host.Run(1.02f);
+		Assert.Equal(0.097f, spot.renderer.material.color.a, 4);
+		Assert.Equal(Vector3.zero, intro.transform.localPosition);
+		intro.transform.localPosition = Vector3.one;
+		Host.Frame();
+		Assert.Equal(Vector3.zero, intro.transform.localPosition);
+	}
 }
