@@ -300,6 +300,8 @@ public class Gating : MonoBehaviour
 			rate.transform.localEulerAngles = new Vector3(0,0,0);
 
 		}
+		// The prompt just put under root is the one FindBtn and HideRate work on.
+		rate = root.GetChild(root.childCount - 1).gameObject;
 		
 	}
 }

@@ -79,9 +79,9 @@ public abstract class SceneTest : IDisposable {
 	public static Vector3 ScreenPoint (Vector3 world) {
 		Camera cam = Camera.main;
 		float aspect = (float)Screen.width / Screen.height;
-		Vector3 c = cam.transform.position;
-		return new Vector3(((world.x - c.x) / (2 * cam.orthographicSize * aspect) + 0.5f) * Screen.width,
-			((world.y - c.y) / (2 * cam.orthographicSize) + 0.5f) * Screen.height, 0);
+		Vector3 c = cam.transform.InverseTransformPoint(world);
+		return new Vector3((c.x / (2 * cam.orthographicSize * aspect) + 0.5f) * Screen.width,
+			(c.y / (2 * cam.orthographicSize) + 0.5f) * Screen.height, 0);
 	}
 
 	/// <summary>Presses at from, moves to to over the frames, and releases there unless told to hold.</summary>

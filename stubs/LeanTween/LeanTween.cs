@@ -79,7 +79,7 @@ public class LeanTween : MonoBehaviour {
 			d.passed += Time.deltaTime;
 			float p = d.time <= 0 ? 1 : Mathf.Clamp01(d.passed / d.time);
 			float e = Ease(d.ease, p);
-			Vector3 v = d.from + (d.to - d.from) * e;
+			Vector3 v = p >= 1 ? d.to : d.from + (d.to - d.from) * e;
 			if (d.kind == "move") {
 				t.position = v;
 			} else if (d.kind == "moveLocal") {

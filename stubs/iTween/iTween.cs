@@ -141,7 +141,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	void Apply (float e) {
-		Vector3 v = from + (to - from) * e;
+		Vector3 v = e == 1 ? to : from + (to - from) * e;
 		if (kind == "move") {
 			if (local) {
 				transform.localPosition = v;
