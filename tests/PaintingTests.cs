@@ -4,6 +4,11 @@ using Xunit;
 public class PaintingTests : SceneTest {
 	static readonly Color red = new Color(1, 0, 0, 1);
 
+	public PaintingTests () {
+		CameraOverView.cameraState = 4;
+		MainCamera();
+	}
+
 	static bool Near (Color a, Color b) {
 		return Mathf.Abs(a.r - b.r) < 0.05f && Mathf.Abs(a.g - b.g) < 0.05f && Mathf.Abs(a.b - b.b) < 0.05f && Mathf.Abs(a.a - b.a) < 0.05f;
 	}
@@ -21,8 +26,6 @@ public class PaintingTests : SceneTest {
 
 	[Fact]
 	public void BuilderStrokesPaintTheirOwnBuilderAndEndOnRelease () {
-		CameraOverView.cameraState = 4;
-		MainCamera();
 		GameObject colour = Colour("colour", red);
 		Texture2D canvasA = new Texture2D(512, 512), canvasB = new Texture2D(512, 512);
 		Box("LittleBuilderA", new Vector3(-3, 0, 0), new Vector3(4, 8, 1));
@@ -48,8 +51,7 @@ public class PaintingTests : SceneTest {
 
 	[Fact]
 	public void BucketsAndToolsSetTheWallsColourAndBrush () {
-		CameraOverView.cameraState = 4;
-		AudioSource click = MainCamera().GetComponent<AudioSource>();
+		AudioSource click = Camera.main.audio;
 		GameObject preview = Colour("colorgm2", Color.white), inUse = Colour("usecolorgm", Color.white);
 		Texture2D canvasA = new Texture2D(512, 512), canvasB = new Texture2D(512, 512);
 		Texture2D[] brushes = { Band(14, 16), Brush(32), Band(0, 31) };
@@ -98,8 +100,6 @@ public class PaintingTests : SceneTest {
 
 	[Fact]
 	public void ObjectTouchingTheWallPaintsUnlessTheMouseIsOnAWall () {
-		CameraOverView.cameraState = 4;
-		MainCamera();
 		GameObject colour = Colour("colour", red);
 		Texture2D canvasA = new Texture2D(512, 512), canvasB = new Texture2D(512, 512);
 		Box("wall", Vector3.zero, new Vector3(8, 8, 0));
@@ -127,9 +127,7 @@ public class PaintingTests : SceneTest {
 
 	[Fact]
 	public void CheckpointsGiveThreeStarsAndFinishThenReset () {
-		CameraOverView.cameraState = 4;
 		UI_Star.starCountPaint = 0;
-		MainCamera();
 		GameObject root = new GameObject("StarRoot");
 		AudioSource starSound = root.AddComponent<AudioSource>();
 		Renderer[] stars = { new GameObject("s1").AddComponent<Renderer>(), new GameObject("s2").AddComponent<Renderer>(), new GameObject("s3").AddComponent<Renderer>() };
