@@ -122,7 +122,7 @@ public class CraneTests : SceneTest {
 		Host.Run(1.5f);
 		// The arm turns about its upright axis toward the pointer's point on the arm wall.
 		Vector3 towards = new Vector3(-10, 15, -4) - mainRoot.transform.position;
-		Assert.True(Vector3.Distance(mainRoot.transform.forward, towards.normalized) < 1e-3f);
+		Assert.True(Vector3.Distance(mainRoot.transform.rotation * Vector3.forward, towards.normalized) < 1e-3f);
 		Assert.Equal(new Vector3(-10.074f, 0, 0), craneSlider.transform.localPosition);
 		Host.Hold(false);
 		Host.Frame();

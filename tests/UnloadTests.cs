@@ -149,11 +149,11 @@ public class UnloadTests : SceneTest {
 		Transform plain = Make("plain", Vector3.zero).transform;
 		Script<P_HydraulicsLookAt>(plain.gameObject, h => h.target = Make("aim2", new Vector3(5, 0, 0)).transform);
 		Host.Frames(2);
-		Assert.True(Vector3.Distance(rope.forward, new Vector3(0, -1, 0)) < 1e-4f);
+		Assert.True(Vector3.Distance(rope.rotation * Vector3.forward, new Vector3(0, -1, 0)) < 1e-4f);
 		Assert.Equal(new Vector3(3, 1, -1), end.position);
-		Assert.True(Vector3.Distance(piston.forward, Vector3.forward) < 1e-4f);
-		Assert.True(Vector3.Distance(piston.up, Vector3.right) < 1e-4f);
-		Assert.True(Vector3.Distance(plain.forward, Vector3.right) < 1e-4f);
-		Assert.True(Vector3.Distance(plain.up, Vector3.up) < 1e-4f);
+		Assert.True(Vector3.Distance(piston.rotation * Vector3.forward, Vector3.forward) < 1e-4f);
+		Assert.True(Vector3.Distance(piston.rotation * Vector3.up, Vector3.right) < 1e-4f);
+		Assert.True(Vector3.Distance(plain.rotation * Vector3.forward, Vector3.right) < 1e-4f);
+		Assert.True(Vector3.Distance(plain.rotation * Vector3.up, Vector3.up) < 1e-4f);
 	}
 }

@@ -58,7 +58,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log (object message) { Console.WriteLine(message); }
-		public static void LogWarning (object message) { Console.WriteLine(message); }
 		public static void LogError (object message) { Console.WriteLine(message); }
 	}
 
@@ -75,10 +74,9 @@ namespace UnityEngine {
 		public static float fixedDeltaTime { get { return 0.02f; } }
 	}
 
-	public enum KeyCode { None = 0, Space = 32, A = 97, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323, Mouse1 = 324 }
+	public enum KeyCode { A = 97, UpArrow = 273, Mouse0 = 323 }
 
 	public struct Touch {
-		public Vector2 position;
 		public Vector2 deltaPosition;
 	}
 
@@ -110,13 +108,12 @@ namespace UnityEngine {
 
 	/// <summary>Reads file:// URLs from this machine; nothing is downloaded.</summary>
 	public class WWW {
-		public string url;
 		public string error;
 		public byte[] bytes;
 		public bool isDone = true;
 
 		public static WWW LoadFromCacheOrDownload (string url, int version) {
-			WWW w = new WWW { url = url };
+			WWW w = new WWW();
 			try {
 				w.bytes = File.ReadAllBytes(new Uri(url).LocalPath);
 			} catch (Exception e) {

@@ -13,10 +13,9 @@ namespace UnityEngine {
 	public class TrailRenderer : Renderer {}
 
 	public class Material : Object {
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 		public Color color = Color.white;
-		public void SetFloat (string propertyName, float value) { floats[propertyName] = value; }
-		public float GetFloat (string propertyName) { float v; floats.TryGetValue(propertyName, out v); return v; }
+		/// <summary>A shader property; nothing is drawn with it.</summary>
+		public void SetFloat (string propertyName, float value) {}
 	}
 
 	public class Texture : Object {}
@@ -51,7 +50,6 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public bool isPlaying;
 		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
 	}
 
 	public class ParticleSystem : Component {

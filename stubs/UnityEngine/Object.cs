@@ -45,7 +45,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject () : this("New Game Object") {}
 		public GameObject (string name) {
 			this.name = name;
 			Transform t = new Transform();
@@ -133,7 +132,6 @@ namespace UnityEngine {
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T> () where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return go.GetComponent(type); }
 		public void SendMessage (string methodName) { go.SendMessage(methodName); }
 		public void SendMessage (string methodName, object value) { go.SendMessage(methodName, value); }
 

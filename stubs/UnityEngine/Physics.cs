@@ -21,7 +21,14 @@ namespace UnityEngine {
 
 	public enum ConfigurableJointMotion { Locked, Limited, Free }
 
-	public class Joint : Component {
+	/// <summary>With x, y and z locked it carries its connected body along each frame.</summary>
+	public class ConfigurableJoint : Component {
+		public ConfigurableJointMotion xMotion = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion yMotion = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion zMotion = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion angularXMotion = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion angularYMotion = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion angularZMotion = ConfigurableJointMotion.Free;
 		Rigidbody body;
 		Vector3 offset;
 		/// <summary>Connecting a body keeps the offset it has now from the joint's object.</summary>
@@ -34,23 +41,10 @@ namespace UnityEngine {
 				}
 			}
 		}
-		internal virtual bool Carries { get { return false; } }
 		internal void Carry () {
-			if (Carries && body) {
+			if (body && xMotion == ConfigurableJointMotion.Locked && yMotion == ConfigurableJointMotion.Locked && zMotion == ConfigurableJointMotion.Locked) {
 				body.transform.position = transform.position + offset;
 			}
-		}
-	}
-
-	public class ConfigurableJoint : Joint {
-		public ConfigurableJointMotion xMotion = ConfigurableJointMotion.Free;
-		public ConfigurableJointMotion yMotion = ConfigurableJointMotion.Free;
-		public ConfigurableJointMotion zMotion = ConfigurableJointMotion.Free;
-		public ConfigurableJointMotion angularXMotion = ConfigurableJointMotion.Free;
-		public ConfigurableJointMotion angularYMotion = ConfigurableJointMotion.Free;
-		public ConfigurableJointMotion angularZMotion = ConfigurableJointMotion.Free;
-		internal override bool Carries {
-			get { return xMotion == ConfigurableJointMotion.Locked && yMotion == ConfigurableJointMotion.Locked && zMotion == ConfigurableJointMotion.Locked; }
 		}
 	}
 
@@ -60,7 +54,6 @@ namespace UnityEngine {
 		public float distance;
 		/// <summary>Where the hit lies across the face it struck, 0..1 on each axis.</summary>
 		public Vector2 textureCoord;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics {

@@ -306,8 +306,8 @@ namespace UnityEngine {
 			Each(all, "FixedUpdate");
 			foreach (GameObject g in objects.ToArray()) {
 				foreach (Component c in g.components.ToArray()) {
-					if (c is Joint && g.activeInHierarchy) {
-						((Joint)c).Carry();
+					if (c is ConfigurableJoint && g.activeInHierarchy) {
+						((ConfigurableJoint)c).Carry();
 					}
 				}
 			}

@@ -25,8 +25,6 @@ namespace UnityEngine {
 			get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
 			set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint (Vector3 p) {
