@@ -105,7 +105,6 @@ public class iTween : MonoBehaviour {
 	void Start () {
 		local = args.ContainsKey("islocal") && (bool)args["islocal"];
 		ease = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
-		float distance = 0;
 		if (kind == "move") {
 			from = local ? transform.localPosition : transform.position;
 			to = Target(args, "position", from, local);
@@ -122,8 +121,7 @@ public class iTween : MonoBehaviour {
 			fromColor = toColor = renderer.material.color;
 			toColor.a = Number(args, "alpha", Number(args, "a", toColor.a));
 		}
-		distance = Vector3.Distance(from, to);
-		duration = args.ContainsKey("speed") ? distance / Number(args, "speed", 1) : Number(args, "time", 1);
+		duration = args.ContainsKey("speed") ? Vector3.Distance(from, to) / Number(args, "speed", 1) : Number(args, "time", 1);
 	}
 
 	void Update () {
@@ -132,8 +130,9 @@ public class iTween : MonoBehaviour {
 		}
 		elapsed += Time.deltaTime;
 		float p = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
-		Apply(p >= 1 ? 1 : Ease(ease, p));
-		Send("onupdate", kind == "value" ? (object)(from.x + (to.x - from.x) * (p >= 1 ? 1 : Ease(ease, p))) : null);
+		float e = p >= 1 ? 1 : Ease(ease, p);
+		Apply(e);
+		Send("onupdate", kind == "value" ? (object)(from.x + (to.x - from.x) * e) : null);
 		if (p >= 1) {
 			Halt();
 			Send("oncomplete", null);
