@@ -29,7 +29,7 @@ public class UnloadTests : SceneTest {
 		truck = Make("truck", new Vector3(3, 0, 0), mover.transform).transform;
 		truckTap = Box("truckTap", new Vector3(3.5f, -2, 0), new Vector3(4, 1, 1), 22, truck).collider;
 		truckTap.tag = "UnloadTap";
-		Box("UnLoadWall01", new Vector3(0, 0, 5), new Vector3(14, 10, 0));
+		Box("UnLoadWall01", Vector3.zero, new Vector3(14, 10, 0));
 		Transform[] onTruck = new Transform[6], above = new Transform[8];
 		for (int i = 0; i < 6; i++) {
 			loads[i] = Make("load" + i, new Vector3(2 + 0.6f * i, 0.5f, 0), truck).transform;
@@ -58,7 +58,7 @@ public class UnloadTests : SceneTest {
 			u.truckHeadCollider = Box("truckHead", new Vector3(0, -43, 0), Vector3.one, 30).collider;
 			u.pathback2 = pathBack.GetComponent<LeanTweenPath>(); u.moveobj = mover; u.truckchild = truck.gameObject;
 		});
-		P_UnloadControl.showHighLight = false;
+		Script<P_Unload_Claw>(claw.gameObject, c => { c.posOnGround = slots; c.reach = 0.6f; });
 	}
 
 	/// <summary>Taps the claw where it hangs now.</summary>
@@ -136,7 +136,33 @@ public class UnloadTests : SceneTest {
 		Host.Run(1.5f);
 		Tap(new Vector3(2, -2, 0));
 		Until(() => loads[1].parent == unload.transform, 8, "load 1 set");
-		Assert.Equal(slots[0].position, loads[1].position);
+		// After a drag's release the slot nearest the claw is taken, not the first free one.
+		Assert.Equal(slots[7].position, loads[1].position);
+	}
+
+	/// <summary>Fetches the next load by a truck tap and holds the claw still over a ground point until it is set.</summary>
+	void HoldOver (Vector3 point, int i) {
+		Tap(new Vector3(2, -2, 0));
+		Until(() => loads[i].parent == assetsPos, 6, "load " + i + " fetched");
+		Host.Run(1.5f);
+		Drag(claw.position, point, 20, false);
+		Until(() => loads[i].parent == unload.transform, 8, "load " + i + " set");
+		Host.Hold(false);
+		Host.Frame();
+	}
+
+	[Fact]
+	public void AClawHeldOverAFreeSlotSetsTheLoadThereAndOverATakenOneOnTheNearestFree () {
+		Host.Run(4.1f);
+		// Nothing in the scripts opens the truck's tap collider after the truck is in; the
+		// builder's animation did, so the test does.
+		unload.SendMessage("OpenTapCollider");
+		HoldOver(new Vector3(-1.5f, 4.5f, 0), 0);
+		Assert.Equal(slots[7].position, loads[0].position);
+		HoldOver(new Vector3(-1.5f, 4.5f, 0), 1);
+		Assert.Equal(slots[6].position, loads[1].position);
+		Assert.Equal(1, UI_Star.starCountUnload);
+		Assert.True(!wall1.enabled && wall2.enabled && stars[0].enabled);
 	}
 
 	[Fact]
