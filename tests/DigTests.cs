@@ -171,6 +171,7 @@ public class DigTests : SceneTest {
 		Assert.True(repair.GetBool("Surprised"));
 		Host.Run(0.2f);
 		Assert.False(repair.GetBool("Surprised"));
+		Assert.Equal(2f, water.maxEnergy, 4);
 
 		repair.SetBool("Repair", true);
 		Host.Frame();

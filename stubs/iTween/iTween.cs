@@ -235,9 +235,8 @@ public class iTween : MonoBehaviour {
 		target.transform.eulerAngles = Advance(rotateSteps, target, current, Nearest(current, rotation), time, 0);
 	}
 
-	/// <summary>One step from current toward target, the share of the gap that a frame is of time.</summary>
-	public static float FloatUpdate (float current, float target, float time) {
-		float next = current + (target - current) * Mathf.Clamp01(Time.deltaTime / time);
-		return Mathf.Abs(target - next) < 1e-4f ? target : next;
+	/// <summary>One step from current toward target: the gap times speed times the frame's time.</summary>
+	public static float FloatUpdate (float current, float target, float speed) {
+		return current + (target - current) * speed * Time.deltaTime;
 	}
 }
