@@ -106,7 +106,7 @@ public class Gating : MonoBehaviour
 	
 	void SendXcode()
 	{
-
+		XcodeSDK.Rate();
 	}
 	
 	/// <summary>

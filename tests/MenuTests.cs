@@ -43,9 +43,14 @@ public class MenuTests : SceneTest {
 		Assert.Null(GameObject.Find("newrate"));
 		Assert.Null(GameObject.Find("text_intro"));
 		Assert.True(panel.GetChild(0).gameObject.activeSelf && GameObject.Find("text_new") != null);
+		string before = Seen();
+		Tap(new Vector3(0, 4, 0));
+		Drag(new Vector3(0, 3, 0), new Vector3(0.1f, 1.5f, 0), 40);
+		Assert.Equal(before, Seen());
 		Drag(new Vector3(0, 3, 0), new Vector3(0.1f, 1.5f, 0), 5);
 		Assert.True(gating.rate != null);
 		Host.Run(1f);
+		Assert.Equal(before + "_Rate ", Seen());
 		Assert.True(gating.rate == null);
 		Assert.True(enter.activeSelf);
 

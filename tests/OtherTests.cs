@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
@@ -16,11 +15,6 @@ public class OtherTests : SceneTest {
 			Assert.Equal(expected.Exponent, exponent);
 		}
 	}
-
-	[DllImport("__Internal")]
-	static extern IntPtr NativeCallsSeen ();
-
-	static string Seen () { return Marshal.PtrToStringAnsi(NativeCallsSeen()); }
 
 	[Fact]
 	public void XcodeCallsReachTheNativeFunctionsExceptInTheEditor () {

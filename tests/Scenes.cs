@@ -1,6 +1,7 @@
 // Scene-building helpers shared by the tests: each test starts from an empty scene and builds its
 // objects in code, as the editor once did, then drives the frame loop with the mouse.
 using System;
+using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
@@ -105,6 +106,12 @@ public abstract class SceneTest : IDisposable {
 			Host.Frame();
 		}
 	}
+
+	[DllImport("__Internal")]
+	static extern IntPtr NativeCallsSeen ();
+
+	/// <summary>The native iOS calls made so far, names separated by spaces.</summary>
+	public static string Seen () { return Marshal.PtrToStringAnsi(NativeCallsSeen()); }
 
 	/// <summary>Presses and releases at a world point.</summary>
 	public static void Tap (Vector3 at) { Drag(at, at, 1); }
