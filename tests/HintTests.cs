@@ -199,24 +199,20 @@ public class HintTests : SceneTest {
 
 	[Fact]
 	public void TheTutorialHandRunsItsTimelineInItsSceneAndGoesOnAPress () {
-		GameObject[] made = new GameObject[2];
-		Material start = new Material { name = "H03_Hand_001" }, moving = new Material(), stop = new Material();
-		for (int i = 0; i < 2; i++) {
-			GameObject hand = made[i] = new GameObject("tutorial" + i);
-			Script<UI_Tutorial>(hand, t => {
-				t.sceneState = i == 0 ? 2 : 5; t.time = 0.5f; t.fadeOutTime = 2.8f;
-				t.handMain = Make("main", Vector3.zero, hand.transform);
-				t.handMesh = Colour("mesh", Color.white);
-				t.handMesh.renderer.material = start;
-				t.handAn = hand.AddComponent<Animator>();
-				t.handStarPosition = Make("from", new Vector3(-1, 0, 0)).transform;
-				t.EndPosition = Make("to", new Vector3(3, 1, 0)).transform;
-				t.moveStateMat = moving; t.endStateMat = stop;
-				t.TrailRenderOBJ = new GameObject("trail");
-				t.TrailRenderOBJ.SetActive(false);
-			});
-		}
-		UI_Tutorial tutorial = made[0].GetComponent<UI_Tutorial>();
+		GameObject prefab = Host.Prefab("tutorial");
+		Script<UI_Tutorial>(prefab, t => {
+			t.sceneState = 2; t.time = 0.5f; t.fadeOutTime = 2.8f;
+			t.handMain = Make("main", Vector3.zero, prefab.transform);
+			t.handMesh = Make("mesh", Vector3.zero, prefab.transform);
+			t.handMesh.AddComponent<Renderer>().material = new Material { name = "H03_Hand_001" };
+			t.handAn = prefab.AddComponent<Animator>();
+			t.handStarPosition = Make("from", new Vector3(-1, 0, 0)).transform;
+			t.EndPosition = Make("to", new Vector3(3, 1, 0)).transform;
+			t.moveStateMat = new Material { name = "move" }; t.endStateMat = new Material { name = "stop" };
+			t.TrailRenderOBJ = Make("trail", Vector3.zero, prefab.transform);
+			t.TrailRenderOBJ.SetActive(false);
+		});
+		UI_Tutorial tutorial = ((GameObject)Object.Instantiate(prefab)).GetComponent<UI_Tutorial>();
 		CameraOverView.cameraState = 1;
 		Host.Run(1f);
 		CameraOverView.cameraState = 2;
@@ -224,22 +220,30 @@ public class HintTests : SceneTest {
 		Assert.Equal(new Vector3(-1, 0, 0), tutorial.handMain.transform.position);
 		Host.Run(0.2f);
 		Assert.True(tutorial.TrailRenderOBJ.activeSelf);
-		Assert.Equal(moving, tutorial.handMesh.renderer.material);
+		Assert.Equal("move", tutorial.handMesh.renderer.material.name);
 		Host.Run(0.4f);
 		Assert.True(tutorial.handAn.GetCurrentAnimatorStateInfo(0).IsName("Start"));
 		Host.Run(2f);
 		Assert.Equal(new Vector3(3, 1, 0), tutorial.handMain.transform.position);
 		Host.Run(0.3f);
-		Assert.Equal(stop, tutorial.handMesh.renderer.material);
+		Assert.Equal("stop", tutorial.handMesh.renderer.material.name);
 		Host.Run(0.6f);
-		Assert.True(made[0] != null);
+		Assert.True(tutorial != null);
 		Host.Run(0.1f);
-		Assert.True(made[0] == null);
+		Assert.True(tutorial == null);
 
+		// A press in the move phase fades this hand alone: the next copy moves fully seen.
+		tutorial = ((GameObject)Object.Instantiate(prefab)).GetComponent<UI_Tutorial>();
+		Host.Run(2.1f);
 		Host.Hold(true);
 		Host.Run(0.1f);
-		Assert.True(made[1] != null);
+		Assert.True(tutorial != null);
 		Host.Run(0.15f);
-		Assert.True(made[1] == null);
+		Assert.True(tutorial == null);
+		Host.Hold(false);
+		tutorial = ((GameObject)Object.Instantiate(prefab)).GetComponent<UI_Tutorial>();
+		Host.Run(2.1f);
+		Assert.Equal("move", tutorial.handMesh.renderer.material.name);
+		Assert.Equal(1f, tutorial.handMesh.renderer.material.color.a);
 	}
 }

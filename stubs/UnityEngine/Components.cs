@@ -7,13 +7,24 @@ namespace UnityEngine {
 		bool isEnabled = true;
 		Material current;
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
-		public Material material { get { return current ?? (current = new Material()); } set { current = value; } }
+		/// <summary>As in Unity 4, the first read after the material was set makes this renderer its own copy.</summary>
+		public Material material {
+			get {
+				if (current == null || current.owner != this) {
+					Material shared = current ?? new Material();
+					current = new Material { color = shared.color, name = shared.name, owner = this };
+				}
+				return current;
+			}
+			set { current = value; }
+		}
 	}
 
 	public class TrailRenderer : Renderer {}
 
 	public class Material : Object {
 		public Color color = Color.white;
+		internal Renderer owner;
 		/// <summary>A shader property; nothing is drawn with it.</summary>
 		public void SetFloat (string propertyName, float value) {}
 	}
