@@ -12,9 +12,10 @@ public class P_Unload_Claw : MonoBehaviour {
 	private void Update()
 	{
 		int nearest = 0;
+		Vector2 claw = new Vector2(transform.position.x, transform.position.z);
 		for (int i = 0; i < posOnGround.Length; i++)
 		{
-			distance[i] = P_UnloadControl.onGroundPos[i] ? Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(posOnGround[i].position.x, posOnGround[i].position.z)) : 1000f;
+			distance[i] = P_UnloadControl.onGroundPos[i] ? Vector2.Distance(claw, new Vector2(posOnGround[i].position.x, posOnGround[i].position.z)) : 1000f;
 			if (distance[i] < distance[nearest])
 			{
 				nearest = i;
