@@ -29,9 +29,7 @@ public class EffectTests : SceneTest {
 
 		hand.SendMessage("ScaleOut");
 		Host.Run(0.46f);
-		Assert.True(hand != null);
-		Host.Run(0.1f);
-		Assert.True(hand == null);
+		GoneAfter(hand, 0.1f);
 	}
 
 	[Fact]

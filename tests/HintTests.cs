@@ -172,9 +172,7 @@ public class HintTests : SceneTest {
 		Assert.Equal(Vector3.zero, paint.handMain.localPosition);
 		root.SendMessage("HandAnimationEnd");
 		Host.Run(1.4f);
-		Assert.True(root != null);
-		Host.Run(0.2f);
-		Assert.True(root == null);
+		GoneAfter(root, 0.2f);
 	}
 
 	[Fact]
@@ -189,9 +187,7 @@ public class HintTests : SceneTest {
 		root.SendMessage("DestryThis");
 		Assert.False(cement.tapParticle.enableEmission);
 		Host.Run(0.9f);
-		Assert.True(root != null);
-		Host.Run(0.2f);
-		Assert.True(root == null);
+		GoneAfter(root, 0.2f);
 		CameraOverView.cameraState = 0;
 		Host.Frame();
 		Assert.True(other == null);
@@ -228,18 +224,14 @@ public class HintTests : SceneTest {
 		Host.Run(0.3f);
 		Assert.Equal("stop", tutorial.handMesh.renderer.material.name);
 		Host.Run(0.6f);
-		Assert.True(tutorial != null);
-		Host.Run(0.1f);
-		Assert.True(tutorial == null);
+		GoneAfter(tutorial, 0.1f);
 
 		// A press in the move phase fades this hand alone: the next copy moves fully seen.
 		tutorial = ((GameObject)Object.Instantiate(prefab)).GetComponent<UI_Tutorial>();
 		Host.Run(2.1f);
 		Host.Hold(true);
 		Host.Run(0.1f);
-		Assert.True(tutorial != null);
-		Host.Run(0.15f);
-		Assert.True(tutorial == null);
+		GoneAfter(tutorial, 0.15f);
 		Host.Hold(false);
 		tutorial = ((GameObject)Object.Instantiate(prefab)).GetComponent<UI_Tutorial>();
 		Host.Run(2.1f);

@@ -113,6 +113,13 @@ public abstract class SceneTest : IDisposable {
 	/// <summary>The native iOS calls made so far, names separated by spaces.</summary>
 	public static string Seen () { return Marshal.PtrToStringAnsi(NativeCallsSeen()); }
 
+	/// <summary>Asserts the object is still there, then gone once the seconds have run.</summary>
+	public static void GoneAfter (UnityEngine.Object o, float seconds) {
+		Assert.True(o != null);
+		Host.Run(seconds);
+		Assert.True(o == null);
+	}
+
 	/// <summary>Presses and releases at a world point.</summary>
 	public static void Tap (Vector3 at) { Drag(at, at, 1); }
 }
