@@ -23,7 +23,9 @@ public class UnloadTests : SceneTest {
 		Transform home = Make("targetHome", new Vector3(0, 4, 0)).transform;
 		target = Make("target", home.position, home).transform;
 		target.rotation = Quaternion.Euler(90, 0, 0);
-		claw = Box("ClawRoot", new Vector3(0, 3, 0), new Vector3(0.6f, 0.6f, 0.6f), 21, target).transform;
+		// The claw hangs a unit under the target, its box reaching most of the way up, so a short
+		// tap on the claw still hits it while the target follows the finger.
+		claw = Box("ClawRoot", new Vector3(0, 3, 0), new Vector3(0.6f, 1.6f, 0.6f), 21, target).transform;
 		assetsPos = Make("assetsPos", new Vector3(0, 2.5f, 0), claw).transform;
 		GameObject mover = Make("truckMover", new Vector3(3, 0, 0));
 		truck = Make("truck", new Vector3(3, 0, 0), mover.transform).transform;
@@ -157,10 +159,11 @@ public class UnloadTests : SceneTest {
 		// Nothing in the scripts opens the truck's tap collider after the truck is in; the
 		// builder's animation did, so the test does.
 		unload.SendMessage("OpenTapCollider");
-		HoldOver(new Vector3(-1.5f, 4.5f, 0), 0);
-		Assert.Equal(slots[7].position, loads[0].position);
-		HoldOver(new Vector3(-1.5f, 4.5f, 0), 1);
-		Assert.Equal(slots[6].position, loads[1].position);
+		// Coming from the truck, the claw passes slots 7 to 5 before it is over slot 4.
+		HoldOver(new Vector3(-3, 4.5f, 0), 0);
+		Assert.Equal(slots[4].position, loads[0].position);
+		HoldOver(new Vector3(-3.1f, 4.5f, 0), 1);
+		Assert.Equal(slots[3].position, loads[1].position);
 		Assert.Equal(1, UI_Star.starCountUnload);
 		Assert.True(!wall1.enabled && wall2.enabled && stars[0].enabled);
 	}

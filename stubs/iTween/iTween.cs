@@ -194,8 +194,9 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	/// <summary>A step toward a target that the caller asks for again each frame: a target kept
-	/// reaches it exactly after time; a target that moves is followed.</summary>
+	/// <summary>A step toward a target that the caller asks for again each frame: the update
+	/// calls smooth over a twentieth of the time given, so a target kept is reached after
+	/// time / 20; a target that moves starts a new step of that length from where it is.</summary>
 	class Step {
 		public Vector3 start, target;
 		public float elapsed, time, last;
@@ -207,7 +208,7 @@ public class iTween : MonoBehaviour {
 		Step s;
 		if (!steps.TryGetValue(g, out s) || (s.target - target).magnitude > 1e-4f || Time.time - s.last > 0.03f) {
 			s = new Step { start = current, target = target, last = Time.time - Time.deltaTime };
-			s.time = speed > 0 ? Vector3.Distance(current, target) / speed : time;
+			s.time = speed > 0 ? Vector3.Distance(current, target) / speed : time / 20;
 			steps[g] = s;
 		}
 		if (s.last != Time.time) {
