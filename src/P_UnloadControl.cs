@@ -269,6 +269,7 @@ public class P_UnloadControl : MonoBehaviour {
 						i = 2;
 					}
 					canDragUnload = false;
+					base.CancelInvoke("AutoAction");
 					TapColliderEnable(true);
 				}
 			}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -125,21 +126,41 @@ public class UnloadTests : SceneTest {
 		Assert.Equal(Vector3.zero, target.localPosition);
 	}
 
-	[Fact]
-	public void AClawDragReleasedOverTheWallFetchesTheNearerLoadAndATruckTapSetsIt () {
+	/// <summary>Drags the claw over the truck, nearer load 1, and holds it there until that load is fetched.</summary>
+	void FetchByDrag () {
 		Host.Run(4.1f);
-		// The target follows the pointer on the wall; the claw hangs a unit under it, nearer load 1.
+		// The target follows the pointer on the wall and takes the claw nearer load 1.
 		Drag(claw.position, new Vector3(3.2f, 4.5f, 0), 20, false);
 		Host.Run(3f);
 		Host.Hold(false);
 		Host.Frame();
 		Until(() => loads[1].parent == assetsPos, 6, "load 1 fetched");
-		Assert.Equal(truck, loads[0].parent);
 		Host.Run(1.5f);
+	}
+
+	[Fact]
+	public void AClawDragReleasedOverTheWallFetchesTheNearerLoadAndATruckTapSetsIt () {
+		FetchByDrag();
+		Assert.Equal(truck, loads[0].parent);
 		Tap(new Vector3(2, -2, 0));
 		Until(() => loads[1].parent == unload.transform, 8, "load 1 set");
 		// After a drag's release the slot nearest the claw is taken, not the first free one.
 		Assert.Equal(slots[7].position, loads[1].position);
+	}
+
+	[Fact]
+	public void AClawReleasedOverASlotAfterAShortPauseSetsTheLoadThereOnce () {
+		FetchByDrag();
+		// Held still 0.4 s, less than delaytime: the release sets the load and cancels the
+		// AutoAction that holding still asked for, which would send it on to a neighbour.
+		Drag(claw.position, new Vector3(-3, 4.5f, 0), 20, false);
+		Host.Run(0.4f);
+		Host.Hold(false);
+		Host.Frame();
+		Until(() => loads[1].parent == unload.transform, 4, "load 1 set");
+		Host.Run(1f);
+		Assert.Equal(slots[4].position, loads[1].position);
+		Assert.Equal(new[] { 4 }, Enumerable.Range(0, 8).Where(i => !P_UnloadControl.onGroundPos[i]));
 	}
 
 	/// <summary>Fetches the next load by a truck tap and holds the claw still over a ground point until it is set.</summary>
