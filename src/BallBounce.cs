@@ -18,7 +18,7 @@ public class BallBounce : MonoBehaviour
 	{
 		float dt = (Time.fixedDeltaTime * timescale);
 
-		float drag = -9.81f * dt;
+		float drag = -9.81f;
 
 		// Below ground, a spring pushes back in proportion to the depth and inversely to the mass.
 		if ( py < ground )

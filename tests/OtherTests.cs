@@ -43,6 +43,8 @@ public class OtherTests : SceneTest {
 		bool under = false, back = false;
 		float lowest = 1f;
 		for (int frame = 0; frame < 1500 && !back; frame++) {
+			// Falling 1 unit under gravity takes 0.45 s, 23 steps.
+			Assert.True(under || frame < 25, "still falling at step " + frame);
 			Host.Frame();
 			Assert.True(ball.transform.position.y >= 0f);
 			lowest = Math.Min(lowest, bounce.py);
