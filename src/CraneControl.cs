@@ -177,7 +177,8 @@ public class CraneControl : MonoBehaviour
 		
 		if(CameraOverView.cameraState==3)
 		{
-			
+			// Taps and releases are read once a frame here, as a frame may run no physics step.
+			TapToAutoWork();
 		if(Input.GetKeyDown(KeyCode.Mouse0))
 		{
 		rayKeyDown=Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -223,6 +224,13 @@ public class CraneControl : MonoBehaviour
 			
 			
 		}
+		}
+		
+		if(CameraOverView.cameraState ==3||CameraOverView.cameraState ==0)
+		{
+		Guide();
+		
+		
 		}
 		
 	}
@@ -315,7 +323,6 @@ public class CraneControl : MonoBehaviour
 		if(CameraOverView.cameraState ==3)
 		{
 			DragArm();
-				TapToAutoWork();
 				
 				if(!movingToGetBeam&&!touchArmWall)
 				{
@@ -327,13 +334,6 @@ public class CraneControl : MonoBehaviour
 		SetBeam();
 		SetCraneAutoWorkSpeed();
 			
-		}
-		
-		if(CameraOverView.cameraState ==3||CameraOverView.cameraState ==0)
-		{
-		Guide();
-		
-		
 		}
 		
 	}

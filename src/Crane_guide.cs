@@ -20,7 +20,7 @@ public class Crane_guide : MonoBehaviour
 	void  Start (){}
 	
 	// Update is called once per frame
-	void FixedUpdate ()
+	void Update ()
 	{
 		
 		guideHook.transform.LookAt(Camera.mainCamera.transform);
