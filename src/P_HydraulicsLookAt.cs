@@ -14,9 +14,8 @@ public class P_HydraulicsLookAt : MonoBehaviour {
 	void Update () {
 		if (lookVector != null)
 			{
-				// The up direction passed here is lookVector's world position, not a point to
-				// face.
-				transform.LookAt(target, lookVector.position);
+				// Up points from this object towards lookVector, which is not a point to face.
+				transform.LookAt(target, lookVector.position - transform.position);
 			}
 		else
 			{

@@ -194,8 +194,9 @@ public class UnloadTests : SceneTest {
 		Transform rope = Make("rope", new Vector3(1, 5, 2)).transform, start = Make("start", new Vector3(3, 7, -1)).transform;
 		Transform end = Make("end", new Vector3(0, 1, 0)).transform;
 		Script<P_UnloadLookAt>(rope.gameObject, l => { l.ropeStart = start; l.ropeEnd = end; });
-		Transform piston = Make("piston", Vector3.zero).transform, aim = Make("aim", new Vector3(0, 0, 5)).transform;
-		Script<P_HydraulicsLookAt>(piston.gameObject, h => { h.target = aim; h.lookVector = Make("up", new Vector3(1, 0, 0)).transform; });
+		// Away from the origin, so the up direction comes from where lookVector is beside the piston.
+		Transform piston = Make("piston", new Vector3(0, 4, 0)).transform, aim = Make("aim", new Vector3(0, 4, 5)).transform;
+		Script<P_HydraulicsLookAt>(piston.gameObject, h => { h.target = aim; h.lookVector = Make("up", new Vector3(1, 4, 0)).transform; });
 		Transform plain = Make("plain", Vector3.zero).transform;
 		Script<P_HydraulicsLookAt>(plain.gameObject, h => h.target = Make("aim2", new Vector3(5, 0, 0)).transform);
 		Host.Frames(2);
