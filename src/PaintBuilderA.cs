@@ -60,9 +60,9 @@ public class PaintBuilderA : MonoBehaviour {
 					
 					startto = hit.textureCoord;
 					
-					// The first hit of a stroke has pre equal to startto. Both distances are then
-					// 0, so nothing is stamped until the pointer moves.
-					if(pre == Vector2.zero) pre = startto;
+					// The first hit of a stroke puts pre one texel to the side, so one dab is
+					// stamped at the hit point before the pointer moves.
+					if(pre == Vector2.zero) pre = startto + new Vector2(1f / drawimg.width, 0);
 					DrawSet(startto, pre);
 					
 					

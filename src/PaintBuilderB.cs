@@ -57,9 +57,9 @@ public class PaintBuilderB : MonoBehaviour {
 					
 					startto = hit.textureCoord;
 					
-					// The first hit has zero distance, so no stamp is made until the pointer
-					// moves.
-					if(pre == Vector2.zero) pre = startto;
+					// The first hit puts pre one texel to the side, so one dab is stamped before
+					// the pointer moves.
+					if(pre == Vector2.zero) pre = startto + new Vector2(1f / drawimg.width, 0);
 					DrawSet(startto, pre);
 					
 					

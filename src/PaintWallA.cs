@@ -82,7 +82,8 @@ public class PaintWallA : MonoBehaviour {
 					
 					startto = hit.textureCoord;
 					
-					if(pre == Vector2.zero) pre = startto;
+					// One texel to the side, so the stroke's first hit stamps a dab.
+					if(pre == Vector2.zero) pre = startto + new Vector2(1f / drawsize, 0);
 					DrawSet(startto, pre);
 					
 					

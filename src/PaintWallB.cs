@@ -69,9 +69,9 @@ public class PaintWallB : MonoBehaviour {
 
 			startto = hit.textureCoord;
 			
-			// A zero pre marks the stroke start, so the first dab draws from the hit point to
-			// itself.
-			if(pre == Vector2.zero){pre = startto;}
+			// A zero pre marks the stroke start. Putting pre one texel to the side gives a
+			// one-texel segment, so the first dab is stamped at the hit point.
+			if(pre == Vector2.zero){pre = startto + new Vector2(1f / drawimg.width, 0);}
 
 			// The texture upload via Apply happens once per frame, after all stamps of the segment
 			// are written.

@@ -47,6 +47,12 @@ public class PaintingTests : SceneTest {
 		Drag(new Vector3(1.5f, -2, 0), new Vector3(1.5f, 2, 0), 20);
 		Assert.True(Near(canvasB.GetPixel(64, 256), red));
 		Assert.Equal(Color.clear, canvasA.GetPixel(64, 300));
+
+		// A tap without moving stamps one dab: (-3, 2) and (3, 2) are u 0.5, v 0.75.
+		Tap(new Vector3(-3, 2, 0));
+		Tap(new Vector3(3, 2, 0));
+		Assert.NotEqual(Color.clear, canvasA.GetPixel(256, 384));
+		Assert.NotEqual(Color.clear, canvasB.GetPixel(256, 384));
 	}
 
 	[Fact]
@@ -95,6 +101,12 @@ public class PaintingTests : SceneTest {
 		foreach (Texture2D canvas in new[] { canvasA, canvasB }) {
 			Assert.True(Near(canvas.GetPixel(200, 384), blue));
 			Assert.True(Near(canvas.GetPixel(200, 394), blue));
+		}
+		// A tap without moving stamps one dab: y -2 is v 0.25 on both walls.
+		Tap(new Vector3(-3.2f, -2, 0));
+		Tap(new Vector3(3.2f, -2, 0));
+		foreach (Texture2D canvas in new[] { canvasA, canvasB }) {
+			Assert.NotEqual(Color.clear, canvas.GetPixel(256, 128));
 		}
 	}
 
