@@ -161,8 +161,9 @@ public class C_Dig_Animation : MonoBehaviour {
                                 autoMove = true;
                                 iTween.MoveTo(diggerTargetParent, iTween.Hash("position", ArmAnimation_TruckPosition.transform.position, "easetype", iTween.EaseType.linear, "time", 0.5f));
                                 // 0.5 s matches the MoveTo time, so the dirt drops when the arm
-                                // arrives.
-                                Invoke("AutoDrop", 0.5f);
+                                // arrives. A drop already queued by holding is not queued again.
+                                if (!IsInvoking("AutoDrop"))
+                                    Invoke("AutoDrop", 0.5f);
                             }
                         }
                     }
@@ -613,8 +614,9 @@ public class C_Dig_Animation : MonoBehaviour {
             UI_Star.starCountDig = 3;
             GameObject.Find("StarRoot").SendMessage("UpdateStar");
              GameObject.Find("StarRoot").SendMessage("PlayStarAudio");
-            // aa stays null if "CameraObject" was not found in Start.
-            aa.FinishDigScene();
+            // aa stays null if "CameraObject" was not found in Start; then there is no award to record.
+            if (aa)
+                aa.FinishDigScene();
         }
     }
     //-------------------------------
@@ -985,15 +987,14 @@ public class C_Dig_Animation : MonoBehaviour {
     {
         if (water.emit)
         {
-            // Recomputes the water's lifetime each step while it flows. The result ranges from 0
-            // to 2.
-            water.maxEnergy = iTween.FloatUpdate(0, 2, 50);
+            // Moves the water's lifetime a step towards 2 each step while it flows.
+            water.maxEnergy = iTween.FloatUpdate(water.maxEnergy, 2, 50);
         }
     }
 
     void WaterGrowDown()
     {
-        water.maxEnergy = iTween.FloatUpdate(2, 0, 0.2f);
+        water.maxEnergy = iTween.FloatUpdate(water.maxEnergy, 0, 0.2f);
     }
 
     void ResetSurprised()

@@ -50,7 +50,6 @@ public class DigTests : SceneTest {
 		stars.AddComponent<AudioSource>();
 		stars.AddComponent<UI_Star>();
 		Script<UI_UpdateStar>(stars, s => s.star = new[] { stars.AddComponent<Renderer>(), new GameObject("s2").AddComponent<Renderer>(), new GameObject("s3").AddComponent<Renderer>() });
-		new GameObject("CameraObject").AddComponent<A_Award>();
 		Script<UI_Hand_Control01>(new GameObject("H_UI"), h => h.timecount = 1000);
 		GameObject arm = new GameObject("digAnimation");
 		arm.AddComponent<Animation>();
@@ -79,7 +78,6 @@ public class DigTests : SceneTest {
 			d.dropRotate = Make("dropSide", Vector3.zero).transform;
 			d.dropRotate.rotation = overTruck;
 		});
-		Host.Frame();
 	}
 
 	/// <summary>Holds with the arm's target below the dig trigger until the shovel is full, then
@@ -142,8 +140,13 @@ public class DigTests : SceneTest {
 		Until(() => TruckMove.isgoing, 2.5f, "truck leaves");
 	}
 
-	[Fact]
-	public void DigsGiveStarsAndTheFourthDropSendsTheTruckAwayAndBack () {
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void DigsGiveStarsAndTheFourthDropSendsTheTruckAwayAndBack (bool awardCamera) {
+		if (awardCamera) {
+			new GameObject("CameraObject").AddComponent<A_Award>();
+		}
 		for (int i = 1; i <= 7; i++) {
 			DigAndDrop();
 			Assert.Equal(i < 2 ? 0 : i < 5 ? 1 : i < 7 ? 2 : 3, UI_Star.starCountDig);
@@ -156,7 +159,7 @@ public class DigTests : SceneTest {
 			}
 			Host.Run(2f);
 		}
-		Assert.Equal(1, PlayerPrefs.GetInt("FinishDigScene"));
+		Assert.Equal(awardCamera ? 1 : 0, PlayerPrefs.GetInt("FinishDigScene"));
 	}
 
 	[Fact]
