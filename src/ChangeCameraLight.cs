@@ -16,6 +16,6 @@ public class ChangeCameraLight : MonoBehaviour {
 	{
 
 		// Awake starts it opaque black, so this fades alpha from 1 to 0 over one second.
-		iTween.ColorTo(gameObject, iTween.Hash("alpha", 0f, "time", 1f, "easytype", iTween.EaseType.linear));
+		iTween.ColorTo(gameObject, iTween.Hash("alpha", 0f, "time", 1f, "easetype", iTween.EaseType.linear));
 	}
 }

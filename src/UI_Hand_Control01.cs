@@ -344,7 +344,8 @@ public class UI_Hand_Control01 : MonoBehaviour {
 		}
 		
 	/// <summary>
-	/// cementHandState picks tap or drag, each at most once until its key is cleared.
+	/// cementHandState picks tap or drag, each at most once until its key is cleared, and flips on
+	/// every call.
 	/// </summary>
 	void NewCementHand()
 		{
@@ -366,13 +367,13 @@ public class UI_Hand_Control01 : MonoBehaviour {
 				
 			}
 			
-			if(brickHandState)
+			if(cementHandState)
 				{
-					brickHandState = false;
+					cementHandState = false;
 				}
 			else
 				{
-					brickHandState = true;
+					cementHandState = true;
 				}
 				
 				

@@ -101,13 +101,12 @@ public class HintTests : SceneTest {
 		D_CementTargetRotate.cementFull = true;
 		Host.Frames(3);
 		Made("paint_hand", "paint_tap", "cement_hand_drag", "cement_hand_draw");
-		// NewCementHand flips brickHandState too, so after a cement hint the brick scene starts
-		// with its cement hand.
+		// A cement hint leaves the brick order alone: the brick scene starts with its brick hand.
 		CameraOverView.cameraState = 1;
 		Host.Run(5.7f);
 		Host.keys.Add(KeyCode.A);
 		Host.Frame();
-		Made("paint_hand", "paint_tap", "cement_hand_drag", "cement_hand_draw", "brick_hand_cement", "brick_hand_brick", "Unload_Hand_tap");
+		Made("paint_hand", "paint_tap", "cement_hand_drag", "cement_hand_draw", "brick_hand_brick", "brick_hand_cement", "Unload_Hand_tap");
 	}
 
 	/// <summary>A hint hand as its prefab was: root, scaled part, moving part, mesh, path and targets.</summary>
