@@ -614,7 +614,8 @@ public class C_Dig_Animation : MonoBehaviour {
             UI_Star.starCountDig = 3;
             GameObject.Find("StarRoot").SendMessage("UpdateStar");
              GameObject.Find("StarRoot").SendMessage("PlayStarAudio");
-            // aa stays null if "CameraObject" was not found in Start; then there is no award to record.
+            // aa stays null if "CameraObject" was not found in Start; then there is no award to
+            // record.
             if (aa)
                 aa.FinishDigScene();
         }
