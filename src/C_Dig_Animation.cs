@@ -86,7 +86,7 @@ public class C_Dig_Animation : MonoBehaviour {
     int totaldrop = 0;
 
     public GameObject complete;//--------------------recoder
-    A_Award aa;               //-------------------recoder
+    A_Award award;            //-------------------recoder
 
     bool autoMove;
 
@@ -107,7 +107,7 @@ public class C_Dig_Animation : MonoBehaviour {
         complete = GameObject.Find("CameraObject");
         if (complete)
         {
-            aa = complete.GetComponent<A_Award>();
+            award = complete.GetComponent<A_Award>();
         }
         //-------------------------------------
 
@@ -614,10 +614,10 @@ public class C_Dig_Animation : MonoBehaviour {
             UI_Star.starCountDig = 3;
             GameObject.Find("StarRoot").SendMessage("UpdateStar");
              GameObject.Find("StarRoot").SendMessage("PlayStarAudio");
-            // aa stays null if "CameraObject" was not found in Start; then there is no award to
+            // award stays null if "CameraObject" was not found in Start; then there is no award to
             // record.
-            if (aa)
-                aa.FinishDigScene();
+            if (award)
+                award.FinishDigScene();
         }
     }
     //-------------------------------

@@ -13,7 +13,7 @@ public class PaintCheck : MonoBehaviour {
 	private float percent;
 	
 	public GameObject complete;
-	private A_Award aa;
+	private A_Award award;
 	
 	/// <summary>
 	/// The checkpaint object is expected to have at least 135 children; the loops index that many.
@@ -27,7 +27,7 @@ public class PaintCheck : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		aa = complete.GetComponent<A_Award>();
+		award = complete.GetComponent<A_Award>();
 	}
 	
 	// Update is called once per frame
@@ -80,7 +80,7 @@ public class PaintCheck : MonoBehaviour {
 				checkpaint.transform.GetChild(i).gameObject.SetActive(false);
 			}
 			
-			aa.FinishPaintScene();
+			award.FinishPaintScene();
 		}
 				
 	}
