@@ -677,9 +677,9 @@ public class P_UnloadControl : MonoBehaviour {
 				// the claw is taken.
 				if (wallState == 1 && !P_UnloadControl.assetsOnTarget)
 				{
-					float num = Vector3.Distance(assets[0].position, claw.position);
-					float num2 = Vector3.Distance(assets[1].position, claw.position);
-					if (num < num2)
+					float firstDistance = Vector3.Distance(assets[0].position, claw.position);
+					float secondDistance = Vector3.Distance(assets[1].position, claw.position);
+					if (firstDistance < secondDistance)
 					{
 						autoWorking = 1;
 						getTruckPosKey = false;
@@ -699,9 +699,9 @@ public class P_UnloadControl : MonoBehaviour {
 				}
 				else if (wallState == 2 && !P_UnloadControl.assetsOnTarget)
 				{
-					float num = Vector3.Distance(assets[2].position, claw.position);
-					float num2 = Vector3.Distance(assets[3].position, claw.position);
-					if (num < num2)
+					float firstDistance = Vector3.Distance(assets[2].position, claw.position);
+					float secondDistance = Vector3.Distance(assets[3].position, claw.position);
+					if (firstDistance < secondDistance)
 					{
 						autoWorking = 1;
 						getTruckPosKey = false;
@@ -721,9 +721,9 @@ public class P_UnloadControl : MonoBehaviour {
 				}
 				else if (wallState == 3 && !P_UnloadControl.assetsOnTarget)
 				{
-					float num = Vector3.Distance(assets[4].position, claw.position);
-					float num2 = Vector3.Distance(assets[5].position, claw.position);
-					if (num < num2)
+					float firstDistance = Vector3.Distance(assets[4].position, claw.position);
+					float secondDistance = Vector3.Distance(assets[5].position, claw.position);
+					if (firstDistance < secondDistance)
 					{
 						autoWorking = 1;
 						getTruckPosKey = false;
