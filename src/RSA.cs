@@ -22,21 +22,21 @@ internal class RSA
 		PropertyInfo itemInfo = asn1Type.GetProperty ("Item");
 		
 		Object rootPublicKeyASN1 = cInfo.Invoke (new Object[] {pubKey});
-		Object modulusASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {1});
-		byte[] modulusTmp = (byte[])asn1ValueInfo.GetValue (modulusASN1, null);
+		Object publicKeyASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {1});
+		byte[] publicKeyBits = (byte[])asn1ValueInfo.GetValue (publicKeyASN1, null);
 				
 		
 		// The bit string's first byte is the unused-bits count, and dropping it leaves the
 		// RSAPublicKey sequence of modulus then exponent.
-		byte[] realModulus = new byte[modulusTmp.Length - 1];
-		System.Array.Copy (modulusTmp, 1, realModulus, 0, modulusTmp.Length - 1);
-		rootPublicKeyASN1 = cInfo.Invoke (new Object[] {realModulus});
+		byte[] rsaPublicKey = new byte[publicKeyBits.Length - 1];
+		System.Array.Copy (publicKeyBits, 1, rsaPublicKey, 0, publicKeyBits.Length - 1);
+		rootPublicKeyASN1 = cInfo.Invoke (new Object[] {rsaPublicKey});
 		
-		Object exponentASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {0});
-		Object modulusASN12 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {1});
+		Object modulusASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {0});
+		Object exponentASN1 = itemInfo.GetValue (rootPublicKeyASN1, new Object[] {1});
 		
-		modulus = (byte[])asn1ValueInfo.GetValue (exponentASN1, null);
-		exponent = (byte[])asn1ValueInfo.GetValue (modulusASN12, null);
+		modulus = (byte[])asn1ValueInfo.GetValue (modulusASN1, null);
+		exponent = (byte[])asn1ValueInfo.GetValue (exponentASN1, null);
 		
 	}	
 }
