@@ -169,7 +169,7 @@ public class CraneControl : MonoBehaviour
 			if(!roofPartyHandKey)
 			{
 				roofPartyHandKey=true;
-				Invoke("SetMessageToRoofParty",(float)1);
+				Invoke("SetMessageToRoofParty",1f);
 				
 			}
 			

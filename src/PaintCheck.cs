@@ -51,7 +51,7 @@ public class PaintCheck : MonoBehaviour {
 	
 	void DelayShow(){
 		
-		percent = Mathf.Clamp((float)countnow/(float)countp, 0.0f, 1.0f);
+		percent = Mathf.Clamp((float)countnow/countp, 0.0f, 1.0f);
 			
 		// Each star requires the previous one, so only one star is awarded per hit.
 		if(percent >= 0.3f && percent <= 0.6f && UI_Star.starCountPaint == 0){
